@@ -1,0 +1,9 @@
+/// <summary>
+/// Order sets each item's underlying value.
+/// </summary>
+public enum ItemId
+{
+    item1,
+    item2,
+    item3,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Head hits get special coin rewards in Zombie.
+/// </summary>
+public enum LimbType
+{
+    Head,
+    Body,
+    Arm,
+    Leg,
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StartScreen : Screen11111 
+{
+	public void StartGame()
+	{
+		Game.Begin();
+	}
+
+	public void ExitGame()
+	{
+		Application.Quit();
+	}
+
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			ExitGame();
+		}
+	}
+}
