@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GameOverScreen : Screen
+public class GameOverScreen : Screen11111
 {
     CanvasGroup canvas;
     protected override void OnAwake()

@@ -13,7 +13,7 @@ public class MessageManager : Singleton<MessageManager> {
 		base.OnAwake();
 	}
 
-	public void Show(Vector3 point, string msg, float duration, float speed, Color color) {
+	public void Show(Vector3 point, string msg, float duration, float messageSpeed, Color color) {
 	}
 
 	void Update () {
