@@ -98,7 +98,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != typeof(Object) && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized)
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0)
 						yield return f;
 		}
 
@@ -127,9 +127,9 @@ namespace UnityEngine
 						copy.Add(CopyValue(item, map));
 					return copy;
 			}
-			if (!v.GetType().IsSerializable)
+			if ((v.GetType().Attributes & TypeAttributes.Serializable) == 0)
 				return v;
-			object clone = Activator.CreateInstance(v.GetType(), true);
+			object clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
 			CopyFields(v, clone, map);
 			return clone;
 		}
