@@ -58,6 +58,7 @@ public static class Scene
 		ZombieManager zombies = Add<ZombieManager>("ZombieManager", null);
 		zombies.onZombieKilled = new UnityEvent();
 		zombies.prefabs = new[] { zombie };
+		zombies.poolSize = 30;
 
 		ZombiePortal portal = Prefab("Portal").AddComponent<ZombiePortal>();
 		portal.portalImage = Obj("Image", portal.transform, 0, 2, 0).transform;
@@ -141,6 +142,7 @@ public static class Scene
 		// The first value of the 强化生命 track, which SkillsUpgradePanel applies.
 		player.lifeBar.maxLives = 1;
 		Crosshair crosshair = player.crosshair = gun.crossHair = Ui("Crosshair", play).gameObject.AddComponent<Crosshair>();
+		crosshair.radius = gun.stats.crossHairRadius;
 		crosshair.left = (RectTransform)Ui("Left", crosshair.transform);
 		crosshair.right = (RectTransform)Ui("Right", crosshair.transform);
 		crosshair.top = (RectTransform)Ui("Top", crosshair.transform);
@@ -251,7 +253,7 @@ public static class Scene
 	static Effect EffectAsset(string name)
 	{
 		Effect effect = ScriptableObject.CreateInstance<Effect>();
-		effect.effectPrefab = Prefab(name).AddComponent<ParticleSystem>();
+		effect.effectPrefab = Add<ParticleSystem>(name, null);
 		return effect;
 	}
 

@@ -41,12 +41,15 @@ public class AimController : MonoBehaviour
                 while (targetLimb == nextTargetLimb)
                     nextTargetLimb = (LimbType)Random.Range(0, 4);
 
-                if(headShotChance < Random.value)
+                // With chance headShotChance the head, otherwise the rerolled limb.
+                if(Random.value < headShotChance)
                 {
                     targetLimb = LimbType.Head;
                 }
-
-                targetLimb = nextTargetLimb;
+                else
+                {
+                    targetLimb = nextTargetLimb;
+                }
                 targetLimbChangeTimer = 0;
                 targetLimbChangeRate = Random.Range(0.3f, 1.5f);
             }

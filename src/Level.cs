@@ -122,9 +122,8 @@ public class Level : Singleton<Level> {
 
 	public void AddXP (int xp) {
 		XP += xp;
-		// At most one level per call; XP past two thresholds stays above nextLevelXP until the
-		// next AddXP.
-		if (XP >= nextLevelXP) {
+		// Levels up as often as the XP covers: 100 XP at level 1 passes 10, 30 and 70.
+		while (XP >= nextLevelXP) {
 			LevelUp();
 		}
 		UpdateUI();

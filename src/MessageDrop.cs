@@ -20,9 +20,23 @@ public class MessageDrop : MonoBehaviour {
 	}
 
 	public void Show(Vector3 point, string msg, float duration, float speed, Color color) {
+		transform.position = point;
+		text.text = msg;
+		text.color = color;
+		this.duration = duration;
+		this.speed = speed;
+		timeLeft = duration;
 	}
 
+	/// <summary>
+	/// Rises at speed and fades out over duration; returns whether the drop is still up.
+	/// </summary>
 	public bool Animate() {
-		return false;
+		timeLeft -= Time.deltaTime;
+		transform.position += Vector3.up * speed * Time.deltaTime;
+		Color color = text.color;
+		color.a = Mathf.Clamp01(timeLeft / duration);
+		text.color = color;
+		return timeLeft > 0;
 	}
 }

@@ -61,9 +61,9 @@ public class WaveManager : MonoBehaviour
     private void StartFirstWave()
     {
         StopAllCoroutines();
-        StartWave(waves[0]);
-        // Set after StartWave, so the first wave's label uses whatever index was left from before.
+        // Set before StartWave, so the first wave's label reads 1 however the last run ended.
         waveIndex = 0;
+        StartWave(waves[0]);
     }
 
     private void OnZombieKilled()
@@ -152,13 +152,12 @@ public class WaveManager : MonoBehaviour
         yield return new WaitForSecondsRealtime(2);
 
         Wave nextWave = null;
+        waveIndex++;
 
         // Past the scripted list, each wave adds one portal (capped by spawn points), three
         // zombies and 0.1 less spawn interval, derived from the previous wave.
         if (waveIndex >= waves.Length)
         {
-            waveIndex++;
-
             var nextAmount = activeWave.portalsAmount + 1;
             var nextSpawnRate = activeWave.spawnRate - 0.1f;
 
@@ -174,9 +173,8 @@ public class WaveManager : MonoBehaviour
         }
         else
         {
-            // Post-increment: the scripted wave at the old index starts while the index already
-            // points past it.
-            nextWave = waves[waveIndex++];
+            // Wave N plays waves[N - 1].
+            nextWave = waves[waveIndex];
         }
 
         StartWave(nextWave);

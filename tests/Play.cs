@@ -39,3 +39,26 @@ static class Play
 		return Object.FindObjectsOfType<Text>().Single(t => t.name == name).text;
 	}
 }
+
+static class Waiting
+{
+	/// <summary>
+	/// Runs frames until the condition holds, for at most the given game seconds.
+	/// </summary>
+	public static bool Until(System.Func<bool> condition, float seconds = 60)
+	{
+		for (float t = 0; t < seconds && !condition(); t += Play.FrameTime)
+			Host.Frame(Play.FrameTime);
+		return condition();
+	}
+
+	/// <summary>
+	/// The first zombie that has jumped out of its portal and walks.
+	/// </summary>
+	public static Zombie Landed()
+	{
+		Zombie zombie = null;
+		Until(() => (zombie = ZombieManager.Instance.activeZombies.FirstOrDefault(z => z.agent.enabled && !z.dead)) != null);
+		return zombie;
+	}
+}

@@ -92,7 +92,7 @@ namespace UnityEngine
 		public void SetBool(int id, bool value) => bools[id] = value;
 		public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
 
-		/// <summary>The host's part: a looping clip played while the bool is true, sending its event function once a loop.</summary>
+		/// <summary>The host's part: a looping clip that plays while the bool is true (and pauses while false), sending its event function once a loop.</summary>
 		public void AddClip(string boolName, float length, float eventTime, string function) =>
 			clips.Add(new Clip { parameter = StringToHash(boolName), length = length, eventTime = eventTime, function = function });
 
@@ -101,10 +101,7 @@ namespace UnityEngine
 			foreach (Clip c in clips)
 			{
 				if (!GetBool(c.parameter))
-				{
-					c.time = 0;
 					continue;
-				}
 				float before = c.time;
 				c.time += Time.deltaTime;
 				for (float n = (float)System.Math.Floor((before - c.eventTime) / c.length) + 1; n * c.length + c.eventTime <= c.time; n++)
