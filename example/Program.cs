@@ -65,7 +65,7 @@ public static class Program
 	static void Click(string argument)
 	{
 		Button[] buttons = int.TryParse(argument, out int n)
-			? shown.Skip(n - 1).Take(n >= 1 ? 1 : 0).ToArray()
+			? shown.Skip(n - 1).Take(n >= 1 ? 1 : 0).Where(b => b.gameObject.activeInHierarchy).ToArray()
 			: UnityEngine.Object.FindObjectsOfType<Button>().Where(b => Name(b.gameObject) == argument).ToArray();
 		if (buttons.Length == 1)
 			buttons[0].onClick.Invoke();

@@ -83,6 +83,8 @@ public class FusRuDa : Perk
 
 			t += Time.unscaledDeltaTime * 2;
 		}
+		// The loop stops with t just short of 1, so the normal speed is set exactly.
+		SetTimeScale(1);
 
 	}
 }

@@ -133,6 +133,8 @@ public class Laser : Perk
 
 			t += Time.unscaledDeltaTime * 4;
 		}
+		// The loop stops with t just short of 1, so the normal speed is set exactly.
+		SetTimeScale(1);
 
 		laserTransform.gameObject.SetActive(false);
 		Player.Instance.aimController.canAim = true;

@@ -9,16 +9,21 @@ static class Play
 {
 	public const float FrameTime = 1f / 30;
 
-	public static void NewGame(int seed = 1)
+	/// <summary>
+	/// A new scene over the given saved progress, e.g. "coins", 100.
+	/// </summary>
+	public static void NewGame(params object[] saved)
 	{
 		PlayerPrefs.DeleteAll();
-		Random.InitState(seed);
+		for (int i = 0; i < saved.Length; i += 2)
+			PlayerPrefs.SetInt((string)saved[i], (int)saved[i + 1]);
+		Random.InitState(1);
 		Scene.Build();
 	}
 
-	public static void Click(string name)
+	public static void Click(string name, Component under = null)
 	{
-		Object.FindObjectsOfType<Button>().Single(b => b.name.Replace("(Clone)", "") == name).onClick.Invoke();
+		Object.FindObjectsOfType<Button>().Single(b => b.name.Replace("(Clone)", "") == name && (under == null || b.transform.IsChildOf(under.transform))).onClick.Invoke();
 	}
 
 	public static void Key(KeyCode key)

@@ -267,6 +267,7 @@ namespace UnityEngine
 		public Transform parent { get => parentT; set => SetParent(value); }
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
+		public bool IsChildOf(Transform p) => this == p || parentT != null && parentT.IsChildOf(p);
 
 		internal IEnumerable<Transform> Subtree() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Subtree()));
 
