@@ -17,7 +17,7 @@ public class Bait : MonoBehaviour {
 
     public void Eat(float a)
     {
-        amount -= 1f;
+        amount -= a;
         // The mesh shrinks in proportion to what is left and hides at zero or below.
         float scale = amount / maxAmount;
         
