@@ -264,7 +264,7 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get => parentT; set => SetParent(value); }
+		public Transform parent => parentT;
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public bool IsChildOf(Transform p) => this == p || parentT != null && parentT.IsChildOf(p);

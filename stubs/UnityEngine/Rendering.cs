@@ -90,7 +90,7 @@ namespace UnityEngine
 
 		public static int StringToHash(string name) => name.GetHashCode();
 		public void SetBool(int id, bool value) => bools[id] = value;
-		public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
+		bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
 
 		/// <summary>The host's part: a looping clip that plays while the bool is true (and pauses while false), sending its event function once a loop.</summary>
 		public void AddClip(string boolName, float length, float eventTime, string function) =>
