@@ -40,7 +40,7 @@ namespace UnityEngine
 				foreach (Transform t in go.transform.Subtree())
 				{
 					t.gameObject.destroyed = true;
-					foreach (Component c in t.gameObject.components)
+					foreach (Component c in t.gameObject.components.ToArray())
 						Destroy(c);
 				}
 			}
