@@ -41,6 +41,7 @@ public class PerkTests
 		Assert.True(zombie.dead);
 		Play.Click("Perk", button);
 		Play.Wait(3.1f);
+		Assert.Equal(0, button.cooldownImage.fillAmount);
 		Play.Click("Perk", button);
 		Assert.Equal("x0", button.amountText.text);
 		Assert.Equal(0, button.perk.amount);

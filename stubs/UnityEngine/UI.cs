@@ -43,7 +43,8 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 		public Color color = Color.white;
 		public Type type;
-		public float fillAmount = 1;
+		[SerializeField] float fill = 1;
+		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 		public RectTransform rectTransform => (RectTransform)transform;
 	}
 
