@@ -55,6 +55,9 @@ public static class Scene
 		Zombie zombie = Humanoid<Zombie>("Zombie", blood, 3);
 		zombie.freezeEffect = Add<ParticleSystem>("Freeze", zombie.gameObject.transform);
 		zombie.GetComponent<Animator>().AddClip("attacking", 1, 0.5f, "Attack");
+		foreach (Limb limb in zombie.GetComponentsInChildren<Limb>(true))
+			limb.gameObject.layer = 8;
+		player.zombieMask.value = 1 << 8;
 		ZombieManager zombies = Add<ZombieManager>("ZombieManager", null);
 		zombies.onZombieKilled = new UnityEvent();
 		zombies.prefabs = new[] { zombie };

@@ -38,7 +38,7 @@ public class Coin : BodyBehaviour
         mesh.localScale = Vector3.zero;
 
 		duration = UnityEngine.Random.Range (0.15f, 0.5f);
-        mesh.transform.localScale = Vector3.one;
+        transform.localScale = Vector3.one;
     }
 
     public void Animate(Vector3 coinPos)

@@ -49,9 +49,9 @@ public class Laser : Perk
 		Player.Instance.aimController.canAim = false;
 
 		var gun = Player.Instance.gun.transform;
-		// Lerps the gun's pitch toward zero until it is within one degree, so the beam sweeps
-		// level.
-		while (Mathf.Abs(gun.eulerAngles.x) > 1f)
+		// Lerps the gun's pitch toward zero until it is within one degree either way, so the beam
+		// sweeps level.
+		while (Mathf.Abs(Mathf.DeltaAngle(0, gun.eulerAngles.x)) > 1f)
 		{
 			var eulers = gun.eulerAngles;
 			eulers.x = 0;

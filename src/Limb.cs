@@ -73,6 +73,7 @@ public class Limb : BodyBehaviour, IBulletHit {
 		joint.angularYMotion = ConfigurableJointMotion.Free;
 		joint.angularZMotion = ConfigurableJointMotion.Free;
 		body.isKinematic = false;
+		ripped = true;
 	}
 
 	public void Explode() {

@@ -130,7 +130,7 @@ public class Player : Singleton<Player>
 	private bool IsAimedAtZombie()
 	{
 		// The capsule has radius 6, so a near miss still counts as aimed and the gun fires.
-		int hits = Physics.CapsuleCastNonAlloc(gun.transform.position, gun.transform.position + gun.transform.forward * 300, 6, gun.transform.forward, raycastBuffer, zombieMask);
+		int hits = Physics.CapsuleCastNonAlloc(gun.transform.position, gun.transform.position + gun.transform.forward * 300, 6, gun.transform.forward, raycastBuffer, Mathf.Infinity, zombieMask);
 		for (int i = 0; i < hits; i++)
 		{
 			var ray = raycastBuffer[i];

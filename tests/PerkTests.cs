@@ -39,6 +39,10 @@ public class PerkTests
 		Play.Wait(1.4f);
 		Assert.False(grenade.gameObject.activeSelf);
 		Assert.True(zombie.dead);
+		Limb ripped = zombie.limbs.First(l => l.GetComponent<ConfigurableJoint>()?.xMotion == ConfigurableJointMotion.Free);
+		float lives = ripped.lives;
+		ripped.Damage(1, ripped.center.position);
+		Assert.Equal(lives, ripped.lives);
 		Play.Click("Perk", button);
 		Play.Wait(3.1f);
 		Assert.Equal(0, button.cooldownImage.fillAmount);
@@ -52,10 +56,11 @@ public class PerkTests
 	{
 		Zombie zombie = StartAndLand("laser_perk", 1);
 		Transform gun = Player.Instance.gun.transform;
+		gun.rotation = Quaternion.Euler(-10, 0, 0);
 		Play.Click("Perk", Button("laser"));
 		Assert.False(Player.Instance.aimController.canAim);
 		Assert.True(Waiting.Until(() => Time.timeScale < 0.4f, 2));
-		Assert.InRange(gun.eulerAngles.x, 0, 1);
+		Assert.InRange(Mathf.DeltaAngle(0, gun.eulerAngles.x), -1, 1);
 		Assert.True(PerkManager.Instance.GetComponentInChildren<Laser>().laserTransform.gameObject.activeSelf);
 		Assert.True(Waiting.Until(() => Player.Instance.aimController.canAim, 12));
 		Assert.True(zombie.dead);

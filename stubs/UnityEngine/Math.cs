@@ -138,7 +138,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
+		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI), Infinity = float.PositiveInfinity;
 		public static float Sin(float a) => (float)Math.Sin(a);
 		public static float Cos(float a) => (float)Math.Cos(a);
 		public static float Sqrt(float a) => (float)Math.Sqrt(a);

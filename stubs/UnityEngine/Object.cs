@@ -145,6 +145,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf_ = true;
 		public string tag = "Untagged";
+		public int layer;
 		public Transform transform { get; }
 
 		public GameObject(string name, params Type[] types)

@@ -172,12 +172,12 @@ namespace UnityEngine
 			return Fill(hits, results);
 		}
 
-		/// <summary>Plain: the capsule from point1 to point2, moved maxDistance along direction.</summary>
-		public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity)
+		/// <summary>Plain: the capsule from point1 to point2, moved maxDistance (at most 100000) along direction.</summary>
+		public static int CapsuleCastNonAlloc(Vector3 point1, Vector3 point2, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = -1)
 		{
-			Vector3 end = point2 + direction.normalized * maxDistance, seg = end - point1;
+			Vector3 end = point2 + direction.normalized * Mathf.Min(maxDistance, 100000), seg = end - point1;
 			var hits = new List<RaycastHit>();
-			foreach (Collider c in Colliders())
+			foreach (Collider c in Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
 			{
 				Vector3 q = point1 + seg * Mathf.Clamp01(Vector3.Dot(c.Center - point1, seg) / seg.sqrMagnitude);
 				Vector3 s = c.Closest(q);
