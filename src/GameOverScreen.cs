@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GameOverScreen : Screen11111
+public class GameOverScreen : Screen
 {
     CanvasGroup canvas;
     protected override void OnAwake()

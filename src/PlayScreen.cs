@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayScreen : Screen11111 
+public class PlayScreen : Screen 
 {
 	public PassivePerksBar passivePerksBar;
 	public ActivePerksBar activePerksBar;

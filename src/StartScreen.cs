@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class StartScreen : Screen11111 
+public class StartScreen : Screen 
 {
 	public void StartGame()
 	{

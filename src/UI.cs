@@ -15,7 +15,7 @@ public class UI : Singleton<UI>
 	public PlayScreen playScreen;
 	public UpgradeScreen upgradeScreen;
 
-	private List<Screen11111> screens;
+	private List<Screen> screens;
 
 	protected override void OnAwake()
 	{
@@ -34,7 +34,7 @@ public class UI : Singleton<UI>
 		reloadButton.gameObject.SetActive(false);
 
 		// Includes inactive screens so every one of them is found.
-		screens = new List<Screen11111>(GetComponentsInChildren<Screen11111>(true));
+		screens = new List<Screen>(GetComponentsInChildren<Screen>(true));
 
 		// init
 		foreach (var scr in screens)

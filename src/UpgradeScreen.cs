@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class UpgradeScreen : Screen11111 
+public class UpgradeScreen : Screen 
 {
 	public ShopPanel shop;
 	public PerkPanel perkPanel;

@@ -1,11 +1,11 @@
 using UnityEngine;
 
-public class Screen11111 : MonoBehaviour 
+public class Screen : MonoBehaviour 
 {
 	/// <summary>
 	/// Only one screen is shown at a time; Show hides the previous one.
 	/// </summary>
-	private static Screen11111 activeScreen;
+	private static Screen activeScreen;
 
 	private void Awake()
 	{
