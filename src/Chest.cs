@@ -38,7 +38,6 @@ public class Chest : MonoBehaviour
         cap.localEulerAngles = new Vector3(-90, 0, 0);
         transform.position = pos;
         transform.localScale = Vector3.zero;
-        Vector3 startPos = pos;
         // Each phase runs a 0–1 timer. deltaTime times 3 makes this phase last about a third of a
         // second.
         for (float t = 0; t <= 1; t += Time.deltaTime * 3)

@@ -37,8 +37,6 @@ public class FusRuDa : Perk
 	private IEnumerator AnimRoutime()
 	{
 		effect.Play();
-		// dt is read but never used.
-		var dt = Time.fixedDeltaTime;
 		var hits = Physics.OverlapSphereNonAlloc(Vector3.zero, radius, colliderBuffer);
 		for (int i = 0; i < hits; i++)
 		{

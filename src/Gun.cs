@@ -105,7 +105,7 @@ public class Gun : MonoBehaviour {
 		currentAmmo = stats.magCapacity;
 		Sound.Play(magClickSound, 1);
 		// The shoot button is shown only for manual guns; autoFire guns fire through Process.
-		Singleton<UI>.Instance.shootButton.gameObject.SetActive(true && !stats.autoFire);
+		Singleton<UI>.Instance.shootButton.gameObject.SetActive(!stats.autoFire);
 		Singleton<UI>.Instance.reloadButton.gameObject.SetActive(false);
 	}
 
@@ -135,7 +135,6 @@ public class Gun : MonoBehaviour {
 			if (Time.time - lastShotTime > stats.fireRate) {
 				lastShotTime = Time.time;
 				currentAmmo--;
-				Recoil rec = stats.recoil;
 				Bullet b = bulletPool.Pick();
 				b.Shoot(shootPoint.forward * stats.bulletSpeed, shootPoint.position);
 				muzzleFlash.Play(false);

@@ -97,8 +97,6 @@ public class Player : Singleton<Player>
 		currentTarget = null;
 		targetLookTimer = 0;
 
-		Vector3 pos = transform.position;
-
 		float shortestDistance = float.MaxValue;
 		Zombie target = null;
 
@@ -106,10 +104,9 @@ public class Player : Singleton<Player>
 		{
 			if (zombie.dead) continue;
 
-			float d = 0;
 			// Ranks by path distance, not straight-line distance, so a nearer zombie behind walls
 			// can lose.
-			d = zombie.RemainingDistance();
+			float d = zombie.RemainingDistance();
 
 			if (d < shortestDistance)
 			{

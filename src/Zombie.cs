@@ -212,8 +212,6 @@ public class Zombie : Humanoid
             yield break;
         }
 
-        var dest = targetBait.transform.position;
-
         attacking = true;
 
         agent.SetDestination(transform.position);
