@@ -285,7 +285,7 @@ public class Zombie : Humanoid
 
         Singleton<ZombieManager>.Instance.Kill(this);
 
-        Singleton<MessageManager>.Instance.Show(transform.position + new Vector3(0, 1, 0), "+" + xpEarned + "XP", messageSpeed: 2, duration: 5, color: Color.white);
+        Singleton<MessageManager>.Instance.Show(transform.position + Vector3.up, "+" + xpEarned + "XP", messageSpeed: 2, duration: 5, color: Color.white);
 
         Singleton<Level>.Instance.AddXP(xpEarned);
 
